@@ -71,14 +71,11 @@ namespace NNInventoryManagement.Views.Controls
         }
         internal static bool CompareProduct(bool status, string str1, string str2)
         {
-            // An empty filter matches every product. A field shorter than the filter never
-            // matches. Otherwise the comparison is case-insensitive and ignores spaces, but the
-            // prefix is cut by the filter's length before spaces are removed. For example, "AB 12"
-            // matches the filter "ab1" since "AB " becomes "AB" while the filter stays "AB1"; it
-            // does not.
-            if(!status && str1?.Length >= str2?.Length)
+            // An empty filter matches every product. Otherwise the field must start with the
+            // filter, ignoring case and the spaces of both, so "AB 12" matches the filter "ab1".
+            if(!status && str1 != null)
             {
-                return str1.Substring(0, str2.Length).Replace(" ", "").ToUpper() == str2.Replace(" ", "").ToUpper();
+                return str1.Replace(" ", "").ToUpper().StartsWith(str2.Replace(" ", "").ToUpper());
             }
             return status;
         }

@@ -85,5 +85,7 @@ namespace NNInventoryManagement.Views.Package
 		}
 
 		#endregion
+
+		public override string ToString() => PackageName;
 	}
 }

@@ -21,6 +21,7 @@ namespace NNInventoryManagement.Views.Products
 
 		public ProductsViewModel(DatabaseItem databaseItem) : this()
 		{
+			_databaseItem = databaseItem;
 		}
 
 		protected override void ApplyExecute(object parameter)

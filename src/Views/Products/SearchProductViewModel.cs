@@ -66,8 +66,8 @@ namespace NNInventoryManagement.Views.Products
 			{
 				// A field matches when it is empty, or when the item's text starts with the typed
 				// text; spaces are dropped and case is ignored, so "ab 1" matches "AB12X".
-				if (!status && str1?.Length >= str2?.Length)
-					status = str1.Substring(0, str2.Length).Replace(" ", "").ToUpper() == str2.Replace(" ", "").ToUpper();
+				if (!status && str1 != null)
+					status = str1.Replace(" ", "").ToUpper().StartsWith(str2.Replace(" ", "").ToUpper());
 
 				return status;
 			}

@@ -231,9 +231,8 @@ namespace NNInventoryManagement.Views.PurchaseOrder
         }
 
         /// <summary>
-        /// An existing row whose order date was edited is turned into a new record. ID -1 and an
-        /// empty PurchaseID mark it as unsaved, and all fields are copied from the view. Otherwise
-        /// the row is returned unchanged, without copying edits back.
+        /// Copies all fields from the view into the row. An existing row whose order date was
+        /// edited is turned into a new record: ID -1 and an empty PurchaseID mark it as unsaved.
         /// </summary>
         public PurchaseOrderModel GetItem()
         {
@@ -243,21 +242,23 @@ namespace NNInventoryManagement.Views.PurchaseOrder
                 {
                     SelectedRow.ID = -1;
 
-                    SelectedRow.PurchaseID = string.Empty;
-                    SelectedRow.SupplierID = SupplierID;
-                    SelectedRow.SupplierName = SupplierName;
-                    SelectedRow.PartNumber = PartNumber;
-                    SelectedRow.OrderDate = OrderDate;
-                    SelectedRow.OrderNumber = OrderNumber;
-                    SelectedRow.PurchasePackQty = PurchasePackQty;
-                    SelectedRow.PurchasePackPrice = PurchasePackPrice;
-                    SelectedRow.UnitPurchaseQty = UnitPurchaseQty;
-                    SelectedRow.PricePerUnit = PricePerUnit;
-                    SelectedRow.TotalPurchaseQty = TotalPurchaseQty;
-                    SelectedRow.TotalPurchasePrice = TotalPurchasePrice;
-                    SelectedRow.PackOrdered = PackOrdered;
+                    PurchaseID = string.Empty;
                 }
             }
+
+            SelectedRow.PurchaseID = PurchaseID;
+            SelectedRow.SupplierID = SupplierID;
+            SelectedRow.SupplierName = SupplierName;
+            SelectedRow.PartNumber = PartNumber;
+            SelectedRow.OrderDate = OrderDate;
+            SelectedRow.OrderNumber = OrderNumber;
+            SelectedRow.PurchasePackQty = PurchasePackQty;
+            SelectedRow.PurchasePackPrice = PurchasePackPrice;
+            SelectedRow.UnitPurchaseQty = UnitPurchaseQty;
+            SelectedRow.PricePerUnit = PricePerUnit;
+            SelectedRow.TotalPurchaseQty = TotalPurchaseQty;
+            SelectedRow.TotalPurchasePrice = TotalPurchasePrice;
+            SelectedRow.PackOrdered = PackOrdered;
 
             return SelectedRow;
         }

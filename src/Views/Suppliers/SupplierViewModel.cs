@@ -1,4 +1,5 @@
 using NNDatabase;
+using NNInventoryManagement.DataModel;
 using NNViewModel;
 using System;
 using System.Linq;

@@ -214,9 +214,10 @@ namespace NNInventoryManagement.Views.Package.Controls
         }
         public void DeleteItem(PackageItem item)
         {
-            // The last remaining row is not deleted but cleared to an empty header with quantity
-            // 1. This keeps the bundle itself in the list.
-            if(PackageCollection.Count == 0)
+            // A product row is deleted, but the header, the last remaining row, is cleared to an
+            // empty header with quantity 1. This keeps the bundle itself in the list; a bundle
+            // with no product lines loses its header too.
+            if(PackageCollection.Count == 0 || (item != null && item != Package))
             {
                 PackageList.Instance.DeleteItem(item);
                 return;

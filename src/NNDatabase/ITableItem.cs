@@ -1,0 +1,9 @@
+namespace NNDatabase
+{
+    public interface ITableItem<TModel>
+    {
+        bool HasChanged();
+
+        TModel GetItem();
+    }
+}

@@ -1,0 +1,6 @@
+namespace NNInventoryManagement.Views.PurchaseOrder
+{
+    public interface IPurchaseOrderItem
+    {
+    }
+}

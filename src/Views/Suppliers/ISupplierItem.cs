@@ -1,0 +1,8 @@
+namespace NNInventoryManagement.Views.Suppliers
+{
+    public interface ISupplierItem
+    {
+        string SupplierID { get; }
+        string SupplierName { get; }
+    }
+}
