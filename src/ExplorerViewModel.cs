@@ -42,6 +42,9 @@ namespace NNInventoryManagement
             // Each ribbon dialog invokes UpdateMainView after it closes, so the lists are reloaded
             // for this database every time.
             this.RibbonContext.UpdateMainView = UpdateView;
+            // A login in the selected database dialog switches to that database before the dialog
+            // closes, so the reload after it loads the new database.
+            this.RibbonContext.SelectDatabase = database => { this._databaseItem = database; this.RibbonContext.UpdateView(database); };
             this.RibbonContext.ShowRibbonCtrl = Visibility.Visible;
             this.ShowDataPage = Visibility.Visible;
             this.UserLoginContext.ShowUserLogin = Visibility.Collapsed;

@@ -23,6 +23,11 @@ namespace NNInventoryManagement.NNRibbon
         public Action UpdateMainView;
 
         /// <summary>
+        /// Action to make the program work on the database logged in to in the selected database dialog
+        /// </summary>
+        public Action<DatabaseItem> SelectDatabase;
+
+        /// <summary>
         /// Instantiate all functional commands for the control
         /// </summary>
         public RibbonCtrlViewModel()
@@ -84,7 +89,7 @@ namespace NNInventoryManagement.NNRibbon
 
         private void SelectedDatabaseCommandExecute()
         {
-            var dlgAddDatabase = new SelectedDatabaseView();
+            var dlgAddDatabase = new SelectedDatabaseView(SelectDatabase);
 
             ShowDialog(dlgAddDatabase, null);
         }

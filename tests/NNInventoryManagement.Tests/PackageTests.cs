@@ -76,5 +76,21 @@ namespace NNInventoryManagement.Tests
             await packages.UpdateCollection();
             Assert.Empty(packages.Items);
         }
+
+        [Fact]
+        public async Task PackageWhoseFirstLineWasDeletedIsRemovedWithItsHeader()
+        {
+            var packages = await StartWithProducts();
+            packages.SetItem(new PackageModel { PackageID = "PAK0001", PackageName = "Kit", ProductID = "OTT0001", ProductQty = 1 });
+            packages.SetItem(new PackageModel { PackageID = "PAK0001", PackageName = "Kit", ProductID = "OTT0002", ProductQty = 3 });
+            await packages.UpdateCollection();
+
+            var bundle = new PackageProducts(() => { }, Rows(packages));
+            bundle.DeleteItem(bundle.PackageCollection[0]);
+            bundle.DeleteItem();
+
+            await packages.UpdateCollection();
+            Assert.Empty(packages.Items);
+        }
     }
 }

@@ -200,17 +200,14 @@ namespace NNInventoryManagement.Views.Package.Controls
         }
         public void DeleteItem()
         {
-            // A bundle with no product lines consists of its header row alone, so that row is
-            // removed from the list.
-            if (PackageCollection.Count == 0)
-            {
-                DeleteItem(Package as PackageItem);
-                return;
-            }
+            // Every stored row of the bundle is removed: the rows of its product lines, and the
+            // header row too when it is not one of those lines.
             foreach (var item in PackageCollection.Where(x => x.PackageItemRow != null))
             {
                 PackageList.Instance.DeleteItem(item.PackageItemRow);
             }
+            if (!PackageCollection.Any(x => x.PackageItemRow == Package))
+                PackageList.Instance.DeleteItem(Package as PackageItem);
         }
         public void DeleteItem(PackageItem item)
         {
