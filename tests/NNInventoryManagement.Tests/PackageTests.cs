@@ -22,6 +22,15 @@ namespace NNInventoryManagement.Tests
 
         private static IPackageItem[] Rows(PackageList packages) => packages.Items.ToArray<IPackageItem>();
 
+        private static async Task<(PackageList, PackageProducts)> SavedKitOfTwoLines()
+        {
+            var packages = await StartWithProducts();
+            packages.SetItem(new PackageModel { PackageID = "PAK0001", PackageName = "Kit", ProductID = "OTT0001", ProductQty = 1 });
+            packages.SetItem(new PackageModel { PackageID = "PAK0001", PackageName = "Kit", ProductID = "OTT0002", ProductQty = 2 });
+            await packages.UpdateCollection();
+            return (packages, new PackageProducts(() => { }, Rows(packages)));
+        }
+
         [Fact]
         public async Task PackageLinesAreSavedRenamedAndDeleted()
         {
@@ -59,12 +68,7 @@ namespace NNInventoryManagement.Tests
         [Fact]
         public async Task PackageWhoseLinesWereDeletedOneByOneLeavesNoRow()
         {
-            var packages = await StartWithProducts();
-            packages.SetItem(new PackageModel { PackageID = "PAK0001", PackageName = "Kit", ProductID = "OTT0001", ProductQty = 1 });
-            packages.SetItem(new PackageModel { PackageID = "PAK0001", PackageName = "Kit", ProductID = "OTT0002", ProductQty = 2 });
-            await packages.UpdateCollection();
-
-            var bundle = new PackageProducts(() => { }, Rows(packages));
+            var (packages, bundle) = await SavedKitOfTwoLines();
             foreach (var line in bundle.PackageCollection.ToList())
                 bundle.DeleteItem(line);
 
@@ -80,12 +84,7 @@ namespace NNInventoryManagement.Tests
         [Fact]
         public async Task PackageWhoseFirstLineWasDeletedIsRemovedWithItsHeader()
         {
-            var packages = await StartWithProducts();
-            packages.SetItem(new PackageModel { PackageID = "PAK0001", PackageName = "Kit", ProductID = "OTT0001", ProductQty = 1 });
-            packages.SetItem(new PackageModel { PackageID = "PAK0001", PackageName = "Kit", ProductID = "OTT0002", ProductQty = 3 });
-            await packages.UpdateCollection();
-
-            var bundle = new PackageProducts(() => { }, Rows(packages));
+            var (packages, bundle) = await SavedKitOfTwoLines();
             bundle.DeleteItem(bundle.PackageCollection[0]);
             bundle.DeleteItem();
 
