@@ -66,6 +66,25 @@ namespace NNInventoryManagement.Tests
         }
 
         [Fact]
+        public async Task RenameAlsoSavesTheEditedLinesOfAnotherPackage()
+        {
+            var (packages, _) = await SavedKitOfTwoLines();
+            packages.SetItem(new PackageModel { PackageID = "PAK0002", PackageName = "Box", ProductID = "OTT0001", ProductQty = 1 });
+            await packages.UpdateCollection();
+
+            var ctrl = new PackageCtrlModel();
+            ctrl.UpdateView(Rows(packages).Take(2).ToArray());
+            ctrl.PackageCollection[1].ProductQty = 5;
+            ctrl.UpdateView(Rows(packages).Skip(2).ToArray());
+            ctrl.PackageName = "Crate";
+            ctrl.Apply();
+
+            await packages.UpdateCollection();
+            Assert.Equal(new[] { "Kit OTT0001 1", "Kit OTT0002 5", "Crate OTT0001 1" },
+                         packages.Items.Select(x => $"{x.PackageName} {x.ProductID} {x.ProductQty}"));
+        }
+
+        [Fact]
         public async Task PackageWhoseLinesWereDeletedOneByOneLeavesNoRow()
         {
             var (packages, bundle) = await SavedKitOfTwoLines();

@@ -55,7 +55,7 @@ namespace NNInventoryManagement.Tests
             await TestDatabase.Start();
             SupplierList.Instance.AddNew(new SupplierModel { SupplierID = "S1", SupplierName = "Tools" });
             ProductList.Instance.AddNew(new ProductModel { ProductID = "OTT0001", SupplierID = "S1", PartNumber = "AB12" });
-            PurchaseOrderList.Instance.AddNew(new PurchaseOrderModel { OrderNumber = "PO1", SupplierID = "S1", SupplierName = "Tools", PartNumber = "AB12", PackOrdered = 4, PricePerUnit = "Box" });
+            PurchaseOrderList.Instance.AddNew(new PurchaseOrderModel { OrderNumber = "PO1", PurchaseID = "P1", SupplierID = "S1", SupplierName = "Tools", PartNumber = "AB12", PackOrdered = 4, PricePerUnit = "Box" });
             await SupplierList.Instance.UpdateCollection();
             await ProductList.Instance.UpdateCollection();
             await Reload();
@@ -66,6 +66,28 @@ namespace NNInventoryManagement.Tests
             Assert.Equal(("Tools", 4.0, "Box"), (item.SupplierName, item.PackOrdered, item.PricePerUnit));
             Assert.Equal("S1", item.SelectedSupplier.SupplierID);
             Assert.Equal("AB12", item.SelectedItem.PartNumber);
+
+            // As CalculatorViewModel's Apply does: the copy becomes an order of its own.
+            PurchaseOrderList.Instance.Table.AddNew(item.GetItem());
+            Assert.Equal(new[] { ("P1", 1), ("", 2) }, (await Reload()).Items.Select(x => (x.SelectedRow.PurchaseID, x.SelectedRow.ID)));
+        }
+
+        [Fact]
+        public async Task SupplierChosenBeforeTheProductsAreLoadedListsItsProducts()
+        {
+            await TestDatabase.Start();
+            SupplierList.Instance.AddNew(new SupplierModel { SupplierID = "S1", SupplierName = "Tools" });
+            ProductList.Instance.AddNew(new ProductModel { ProductID = "OTT0001", SupplierID = "S1", PartNumber = "AB12" });
+            // As the main window's reload after each dialog does: new lists, the products not loaded yet.
+            await DatabaseList.CreateAll(TestDatabase.Item);
+            await SupplierList.Instance.UpdateCollection();
+
+            var item = PurchaseOrderItem.Empty;
+            item.SelectedSupplier = item.SupplierCollection.Single();
+
+            for (var i = 0; i < 100 && item.ListItems == null; i++)
+                await Task.Delay(50);
+            Assert.Equal("AB12", Assert.Single(item.ListItems).PartNumber);
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 
 namespace NNInventoryManagement.Views.PurchaseOrder
 {
@@ -329,19 +330,19 @@ namespace NNInventoryManagement.Views.PurchaseOrder
             SelectedRow = item;
         }
 
-        private void UpdateView()
+        private async Task UpdateView()
         {
             if (ProductList.Instance.Items == null)
-                return;
+                await ProductList.Instance.UpdateCollection();
 
             // Suppliers are matched on the trimmed ID. With no supplier selected, the comparison
             // is against null and the list comes out empty.
             ListItems = new ObservableCollection<ProductItem>(ProductList.Instance.Items.Where(x => x.SupplierID.Trim().Equals(SelectedSupplier?.SupplierID.Trim())));
         }
 
-        private void UpdateView(int index)
+        private async void UpdateView(int index)
         {
-            UpdateView();
+            await UpdateView();
 
             // Clamps the index to the last product. An empty list gives -1, meaning no selection.
             if (index >= ListItems.Count)
@@ -367,11 +368,17 @@ namespace NNInventoryManagement.Views.PurchaseOrder
 
             PricePerUnit = purchase.PricePerUnit;
 
+            // The line keeps its own row and purchase ID, so saving it adds an order and leaves
+            // the one it was copied from as it was.
+            var row = SelectedRow;
+            var purchaseID = PurchaseID;
             UpdateView(purchase.GetItem());
+            SelectedRow = row;
+            PurchaseID = purchaseID;
 
             SelectedSupplier = SupplierCollection.FirstOrDefault(x => x.SupplierID.Trim().Equals(SupplierID.Trim()));
 
-            UpdateView();
+            await UpdateView();
 
             SelectedItem = ListItems.FirstOrDefault(x => x.PartNumber.Trim().Equals(purchase.PartNumber.Trim()));
         }

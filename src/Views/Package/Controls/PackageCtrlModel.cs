@@ -81,16 +81,12 @@ namespace NNInventoryManagement.Views.Package.Controls
 
         public void Apply()
         {
-            // A rename rewrites the header row and every product row of the selected bundle and
-            // then returns. Pending edits in other cached bundles are then left unsaved by this
-            // call.
+            // A rename rewrites the header row and every product row of the selected bundle.
             if(!_selected.Package.PackageName.Equals(PackageName))
             {
                 _selected.Apply(PackageName);
-                return;
             }
-            // With no rename, only cached bundles whose product rows differ from their stored rows
-            // are written.
+            // Then the cached bundles whose product rows differ from their stored rows are written.
             foreach (var item in _packageDic.Values.Where(x => x.HasChanged))
             {
                 item.Apply();
@@ -125,6 +121,7 @@ namespace NNInventoryManagement.Views.Package.Controls
         {
             PackageCollection = new ObservableCollection<PackageProductItem>();
             PackageName = "Empty";
+            TotalPrice = string.Empty;
             if (_selected == null)
                 return;
 
