@@ -39,7 +39,7 @@ namespace NNInventoryManagement.NNRibbon
             ProductListCommand = new Command(ProductListCommandExecute);
             SelectedDatabaseCommand = new Command(SelectedDatabaseCommandExecute);
             PackageCommand = new Command(PackageCommandExecute);
-            PerchaseOrderCommand = new Command(PerchaseOrderCommandExecute);
+            PurchaseOrderCommand = new Command(PurchaseOrderCommandExecute);
         }
 
         protected override void Loaded(object sender, RoutedEventArgs e)
@@ -171,12 +171,12 @@ namespace NNInventoryManagement.NNRibbon
         /// </summary>
         private DatabaseItem Database { get; set; }
 
-        public Command PerchaseOrderCommand { get; set; }
+        public Command PurchaseOrderCommand { get; set; }
 
         /// <summary>
         /// Purchase-order entry opens the calculator view, which creates its own model.
         /// </summary>
-        private void PerchaseOrderCommandExecute()
+        private void PurchaseOrderCommandExecute()
         {
             var dlgAddDatabase = new CalculatorView();
             
