@@ -147,11 +147,9 @@ namespace NNInventoryManagement.NNRibbon
                 model.Add(dlg);
             }
 
-            var result = dlg.ShowDialog();
-
             // Only an explicit true DialogResult counts as accepted. False and null both mean not
             // accepted.
-            bool ok = (result.HasValue && result.Value == true);
+            bool ok = dlg.ShowDialog() == true;
 
             // The refresh runs even after a cancel, because a dialog can apply changes before it
             // closes.

@@ -28,8 +28,7 @@ namespace NNInventoryManagement.Views.Package
 			var view  = new AddPackageView() {Owner = Win, DataContext = model};
 			model.Add(view);
 
-			var result = view.ShowDialog();
-			if (result != null && (bool)result)
+			if (view.ShowDialog() == true)
 			{
 				// The new package starts as a single row with no product and zero quantity.
 				PackageList.Instance.AddNew(new NNInventoryManagement.DataModel.PackageModel() { PackageID = model.PackageID, PackageName = model.PackageName });

@@ -28,8 +28,7 @@ namespace NNInventoryManagement.Views.Products
             // product, so the product carries its supplier data.
             if (string.IsNullOrEmpty(SelectedSupplier.SupplierID))
             {
-                var value = SelectedSupplier as SupplierItem;
-                SupplierList.Instance.SetItem(value.GetItem());
+                SupplierList.Instance.SetItem((SelectedSupplier as SupplierItem).GetItem());
             }
 
             ProductList.Instance.AddNew(new DataModel.ProductModel

@@ -44,9 +44,8 @@ namespace NNInventoryManagement.Views.Products
 			var view  = new AddProductsView {Owner = Win, DataContext = model};
 			model.Add(view);
 
-			var result = view.ShowDialog();
 			// ShowDialog returns a nullable bool; only an explicit true counts as confirmed.
-			if (result != null && (bool)result)
+			if (view.ShowDialog() == true)
 			{
 				// The supplier is reselected first so the reloaded list is filtered to the new
 				// product's supplier before it is looked up by part number.

@@ -49,12 +49,9 @@ namespace NNInventoryManagement.Views.Suppliers
             window.DataContext = model;
             model.Add<AddSupplierView>(window);
 
-            var result = window.ShowDialog();
-
-            bool ok = (result.HasValue && result.Value == true);
             // The new supplier is selected by name after the reload. A duplicate name adds nothing
             // and selects the existing entry.
-            if (ok)
+            if (window.ShowDialog() == true)
             {
                 SupplierList.Instance.AddNew(new SupplierModel() { SupplierName = model.SupplierName });
                 UpdateView(model.SupplierName);

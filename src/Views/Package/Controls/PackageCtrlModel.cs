@@ -62,8 +62,7 @@ namespace NNInventoryManagement.Views.Package.Controls
         }
         private void DeleteRowExecute()
         {
-            var msgResult = MessageBox.Show(App.Current.MainWindow, "Do you want to Delete Part Number \r\n'" + PackageItem.PartNumber + "'", "Delete Row", MessageBoxButton.YesNo, MessageBoxImage.Question);
-            if (msgResult == MessageBoxResult.Yes)
+            if (MessageBox.Show(App.Current.MainWindow, "Do you want to Delete Part Number \r\n'" + PackageItem.PartNumber + "'", "Delete Row", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 // The index is captured before removal so the selection can stay at the same
                 // position. UpdateView clamps it when the last row was removed.
