@@ -89,9 +89,9 @@ namespace NNInventoryManagement.NNRibbon
 
         private void SelectedDatabaseCommandExecute()
         {
-            var dlgAddDatabase = new SelectedDatabaseView(SelectDatabase);
+            var dlg = new SelectedDatabaseView(SelectDatabase);
 
-            ShowDialog(dlgAddDatabase, null);
+            ShowDialog(dlg, null);
         }
 
         public Command SupplierCommand { get; set; }
@@ -176,9 +176,9 @@ namespace NNInventoryManagement.NNRibbon
         /// </summary>
         private void PurchaseOrderCommandExecute()
         {
-            var dlgAddDatabase = new CalculatorView();
+            var dlg = new CalculatorView();
             
-            ShowDialog(dlgAddDatabase, null);
+            ShowDialog(dlg, null);
         }
 
       
