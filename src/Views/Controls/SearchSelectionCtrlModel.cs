@@ -69,15 +69,15 @@ namespace NNInventoryManagement.Views.Controls
             // groups are applied.
             ProductCollection.GroupDescriptions.Add(new PropertyGroupDescription("SupplierName"));
         }
-        internal static bool CompareProduct(bool status, string str1, string str2)
+        internal static bool CompareProduct(bool match, string text, string filter)
         {
             // An empty filter matches every product. Otherwise the field must start with the
             // filter, ignoring case and the spaces of both, so "AB 12" matches the filter "ab1".
-            if(!status && str1 != null)
+            if(!match && text != null)
             {
-                return str1.Replace(" ", "").ToUpper().StartsWith(str2.Replace(" ", "").ToUpper());
+                return text.Replace(" ", "").ToUpper().StartsWith(filter.Replace(" ", "").ToUpper());
             }
-            return status;
+            return match;
         }
         public void UpdatePackageSearch()
         {

@@ -62,14 +62,14 @@ namespace NNInventoryManagement.Views.Products
 			if (ProductCollection.Count > 0)
 				ProductIndex = 0;
 
-			bool IsSame(bool status, string str1, string str2)
+			bool IsSame(bool match, string text, string filter)
 			{
 				// A field matches when it is empty, or when the item's text starts with the typed
 				// text; spaces are dropped and case is ignored, so "ab 1" matches "AB12X".
-				if (!status && str1 != null)
-					status = str1.Replace(" ", "").ToUpper().StartsWith(str2.Replace(" ", "").ToUpper());
+				if (!match && text != null)
+					match = text.Replace(" ", "").ToUpper().StartsWith(filter.Replace(" ", "").ToUpper());
 
-				return status;
+				return match;
 			}
 		}
 

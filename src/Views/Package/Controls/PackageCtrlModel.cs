@@ -95,9 +95,9 @@ namespace NNInventoryManagement.Views.Package.Controls
         {
             // The bundle leaves the cache after its rows are deleted, so a later selection
             // rebuilds it from stored data.
-            if (_packageDic.TryGetValue(item.PackageID, out PackageProducts x))
+            if (_packageDic.TryGetValue(item.PackageID, out PackageProducts products))
             {
-                x.DeleteItem();
+                products.DeleteItem();
                 _packageDic.Remove(item.PackageID);
             }
             _selected = null;
@@ -265,12 +265,12 @@ namespace NNInventoryManagement.Views.Package.Controls
         }
         private Action UpdateCtrl { get; set; }
 
-        public PackageModel GetPackageModel(IPackageItem packages)
+        public PackageModel GetPackageModel(IPackageItem package)
         {
             // The stored row is updated in place and returned, so it takes the header's ID and
             // name at save time.
-            PackageRow.PackageID = packages.PackageID;
-            PackageRow.PackageName = packages.PackageName;
+            PackageRow.PackageID = package.PackageID;
+            PackageRow.PackageName = package.PackageName;
             PackageRow.ProductID = this.ProductID;
             PackageRow.ProductQty = this.ProductQty;
             return PackageRow;
